@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SA_Texture : MonoBehaviour {
+
+	void Awake() {
+		// Gives this renderer its own material so texture changes stay local.
+		GetComponent<Renderer>().material = new Material(GetComponent<Renderer>().material);
+	}
+
+	public Texture texture {
+		get {
+			return GetComponent<Renderer>().material.mainTexture;
+		} set {
+			GetComponent<Renderer>().material.mainTexture = value;
+		}
+	}
+}
