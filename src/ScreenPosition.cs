@@ -1,0 +1,8 @@
+/// <summary>
+/// The nine screen anchors that ScreenPlacementExtension places an object on.
+/// </summary>
+public enum ScreenPosition {
+    UpperLeft, UpperMiddle, UpperRight,
+    Left, Middle, Right,
+    LowerLeft, LowerMiddle, LowerRight
+}
