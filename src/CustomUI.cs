@@ -21,8 +21,9 @@ public class CustomUI : MonoBehaviour
         size *= ratio;
 
         Rect rec = mGui.pixelInset;
-        // rec is a copy of pixelInset and is not written back, so the texture keeps its size.
+        // rec is a copy of pixelInset, so it is written back.
         rec.Set(mGui.pixelInset.x, mGui.pixelInset.y, size.x, size.y);
+        mGui.pixelInset = rec;
     }
 
     // Update is called once per frame

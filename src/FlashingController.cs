@@ -24,9 +24,8 @@ public class FlashingController : MonoBehaviour
             float deltaTime = Time.deltaTime;
             timeFlash -= deltaTime * Common.Constant.SECOND;
 
-            // Strictly below zero: landing exactly on zero stops the countdown and leaves the
-            // renderer on.
-            if (timeFlash < 0)
+            // At zero or below: a countdown that lands exactly on zero ends the flash too.
+            if (timeFlash <= 0)
             {
                 this.transform.gameObject.GetComponent<Renderer>().enabled = false;
             }

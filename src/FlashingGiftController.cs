@@ -24,7 +24,7 @@ public class FlashingGiftController : MonoBehaviour
         {
             float deltaTime = Time.deltaTime;
             timeFlash -= deltaTime * Common.Constant.SECOND;
-            if (timeFlash < 0)
+            if (timeFlash <= 0)
             {
                 this.transform.gameObject.GetComponent<Renderer>().enabled = false;
                 // GiftController.Instance must exist whenever a gift flash can finish.

@@ -399,6 +399,7 @@ public class GameLoop : MonoBehaviour {
 		UpdateResultAndSave ();
 
 		buttonGift.SetActive (true);
+		SlideIn ();
 		// Gift priority runs in this order: a character unlock when 500 coins are available and a
 		// character is still locked, then the first-play gift, then the video gift (every 15
 		// minutes), then the timed gift (every 10 minutes). GIFT_TYPE selects the button sprite in
@@ -502,6 +503,7 @@ public class GameLoop : MonoBehaviour {
 	}
 
 	public void ChangeSound(bool on) {
+		AudioListener.volume = on ? 1f : 0f;
 	}
 
 	void CheckDeviceButton() {
@@ -641,9 +643,8 @@ public class GameLoop : MonoBehaviour {
 			FixCheckInputTime ();
 			curTotalJump = 0;
 			// Goals grow 5, 6, 7… jumps, and the payout grows 5, 7, 9… coins. OpenBox receives the
-			// already-increased amount, so the first goal passes 7 to the box while 5 is credited.
+			// amount credited, before it is increased for the next goal.
 			SaveData.totalCoin += curBonusJumpCoin;
-			curBonusJumpCoin += 2;
 
 			curJumpGoal++;
 			bonusObject.SetActive (true);
@@ -651,6 +652,7 @@ public class GameLoop : MonoBehaviour {
 			showBonusTime = 0f;
 
 			CoinGenerator.Instance.OpenBox (curBonusJumpCoin);
+			curBonusJumpCoin += 2;
 		}
 
 		animationTimer = 0f;

@@ -56,6 +56,8 @@ static class Play {
 		Until(() => Find("PauseUI") == null);
 	}
 
+	public static void Wait(float seconds) { Program.Wait(seconds); }
+
 	public static void Tap() { Engine.Tap(Screen.width / 2f, Screen.height / 4f); }
 
 	/// <summary>Taps in the frame that the next flash comes.</summary>
