@@ -28,7 +28,7 @@ static class Play {
 	// Tables get a copy of their start; collections, empty at the start, a new one.
 	static object Copy(object value) {
 		if (value is Array table) return table.Clone();
-		return value is ICollection ? Activator.CreateInstance(value.GetType()) : value;
+		return value is IEnumerable and not string ? Activator.CreateInstance(value.GetType()) : value;
 	}
 
 	public static void Launch() {
