@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 up { get { return new Vector2(0, 1); } }
 		public static Vector2 operator *(Vector2 v, float k) { return new Vector2(v.x * k, v.y * k); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3 {
@@ -26,7 +25,6 @@ namespace UnityEngine {
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
 			return new Vector3(Mathf.Lerp(a.x, b.x, t), Mathf.Lerp(a.y, b.y, t), Mathf.Lerp(a.z, b.z, t));
 		}
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion {
@@ -55,7 +53,6 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random rng = new System.Random();
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 		/// <summary>The top is excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		/// <summary>The top is included.</summary>

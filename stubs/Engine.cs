@@ -137,7 +137,6 @@ namespace UnityEngine {
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
-		public Transform parent { get { return parentT; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
@@ -215,8 +214,8 @@ namespace UnityEngine {
 			foreach (Transform child in g.transformC.children.ToList()) Wake(child.go);
 		}
 
-		/// <summary>Sends a message by name to a script, public or not; false where it has no such method.</summary>
-		public static bool Send(Component c, string name, params object[] args) {
+		// Sends a message by name to a script, public or not; false where it has no such method.
+		internal static bool Send(Component c, string name, params object[] args) {
 			var key = (c.GetType(), name, args.Length);
 			if (!methods.TryGetValue(key, out MethodInfo m)) {
 				for (Type t = c.GetType(); m == null && t != null; t = t.BaseType) {
