@@ -37,7 +37,7 @@ namespace UnityEngine {
 		}
 
 		public static Object FindObjectOfType(Type type) {
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+			return Engine.Live<Component>().FirstOrDefault(type.IsInstanceOfType);
 		}
 	}
 
@@ -229,13 +229,16 @@ namespace UnityEngine {
 			return true;
 		}
 
+		// The components of type T on the active objects of the scene.
+		internal static List<T> Live<T>() { return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList(); }
+
 		static bool Runs(Behaviour b) { return !b.destroyed && b.enabled && b.go.inScene && b.go.activeInHierarchy; }
 
 		/// <summary>Runs one frame of STEP seconds of game time.</summary>
 		public static void Frame() {
 			Time.deltaTime = STEP * Time.timeScale;
 			Time.time += Time.deltaTime;
-			List<Behaviour> live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>().ToList();
+			List<Behaviour> live = Live<Behaviour>();
 			foreach (Behaviour b in live.Where(b => b.awoken && !b.started)) {
 				if (!Runs(b)) continue;
 				b.started = true;
@@ -283,8 +286,8 @@ namespace UnityEngine {
 		// A body falls under gravity and lands on the top (transform y) of another object's collider.
 		static void Physics() {
 			float dt = Time.deltaTime;
-			List<Collider2D> colliders = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>().ToList();
-			foreach (Rigidbody2D body in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody2D>().ToList()) {
+			List<Collider2D> colliders = Live<Collider2D>();
+			foreach (Rigidbody2D body in Live<Rigidbody2D>()) {
 				Transform t = body.transform;
 				Vector3 pos = t.position;
 				float fromY = pos.y;
@@ -292,18 +295,16 @@ namespace UnityEngine {
 				pos.x += body.velocity.x * dt;
 				pos.y += body.velocity.y * dt;
 				Collider2D ground = colliders.FirstOrDefault(c => c.go != body.go && fromY >= c.transform.position.y && pos.y <= c.transform.position.y);
-				if (ground != null && body.velocity.y <= 0) {
+				bool landed = ground != null && body.velocity.y <= 0, wasResting = body.resting;
+				if (landed) {
 					pos.y = ground.transform.position.y;
 					body.velocity = Vector2.zero;
-					t.position = pos;
-					if (!body.resting) {
-						body.resting = true;
-						Collision2D hit = new Collision2D { collider = ground };
-						foreach (MonoBehaviour b in body.go.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnCollisionEnter2D", hit);
-					}
-				} else {
-					body.resting = false;
-					t.position = pos;
+				}
+				t.position = pos;
+				body.resting = landed;
+				if (landed && !wasResting) {
+					Collision2D hit = new Collision2D { collider = ground };
+					foreach (MonoBehaviour b in body.go.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnCollisionEnter2D", hit);
 				}
 			}
 		}
