@@ -169,8 +169,8 @@ public static class Scenes {
 		loop.adUI = Ui("AdUI", null).transform;
 		new GameObject("Buttons", typeof(ButtonProcessor));
 
-		// GameLoop shows each screen when it is due
-		foreach (Transform ui in new[] { loop.gameUI, loop.tutorUI, loop.tutorUI2, loop.pauseUI, loop.resultUI, loop.giftUI, loop.giftUI2, loop.charUI, loop.adUI }) {
+		// GameLoop shows each screen, and the character, when it is due
+		foreach (Transform ui in new[] { loop.character, loop.gameUI, loop.tutorUI, loop.tutorUI2, loop.pauseUI, loop.resultUI, loop.giftUI, loop.giftUI2, loop.charUI, loop.adUI }) {
 			ui.gameObject.SetActive(false);
 		}
 	}

@@ -118,6 +118,8 @@ public class GameTests {
 		Assert.False(SaveData.hasUnlockedChar[5]);
 		Play.Click("ButtonBackToTitleListener");
 		Assert.Equal("char2", Play.Find("ChosenChar").GetComponent<Image>().sprite.name);
+		Play.StartRound();
+		Assert.Equal("char2", Play.Find("CharImage").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]
