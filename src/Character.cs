@@ -141,13 +141,12 @@ public class Character : MonoBehaviour
     {
         transform.localRotation = Quaternion.identity;
         GetComponent<Rigidbody2D>().velocity = Vector2.up * 7f;
-        // The trigger is only set when anim has not been fetched yet, which is when Start has not
-        // run.
+        // anim is fetched here when Start has not run yet.
         if (anim == null)
         {
             anim = charAnims.GetComponent<Animator>();
-            anim.SetTrigger("Revived");
         }
+        anim.SetTrigger("Revived");
 
         ResetCharacter();
     }

@@ -54,6 +54,15 @@ public class FlashingTutorialController : MonoBehaviour
         Init();
     }
 
+    // Update is called once per frame
+    void Update()
+    {
+        if (timeFlash > 0)
+        {
+            timeFlash -= Time.deltaTime * Common.Constant.SECOND;
+        }
+    }
+
     public void TapOnTutorial()
     {
         this.transform.gameObject.GetComponent<Renderer>().enabled = false;

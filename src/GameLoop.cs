@@ -131,7 +131,7 @@ public class GameLoop : MonoBehaviour {
 		PlayerPrefs.SetInt ("hasRate", SaveData.hasRate);
 		PlayerPrefs.SetInt ("totalCoin", SaveData.totalCoin);
 		PlayerPrefs.SetInt ("totalJump", SaveData.totalJump);
-		PlayerPrefs.SetInt ("longPlayed", (int)SaveData.longPlayed);
+		PlayerPrefs.SetString ("longPlayed", SaveData.longPlayed.ToString());
 		PlayerPrefs.SetInt ("totalRepeat", SaveData.totalRepeat);
 		PlayerPrefs.SetString ("hasUnlocked", SaveData.GetStringUnlocked ());
 
@@ -160,7 +160,7 @@ public class GameLoop : MonoBehaviour {
 			int _hasRate = PlayerPrefs.GetInt ("hasRate", 0);
 			SaveData.totalCoin = PlayerPrefs.GetInt ("totalCoin", 0);
 			SaveData.totalJump = PlayerPrefs.GetInt ("totalJump", 0);
-			SaveData.longPlayed = PlayerPrefs.GetInt ("longPlayed", 0);
+			SaveData.longPlayed = long.Parse(PlayerPrefs.GetString ("longPlayed", PlayerPrefs.GetInt ("longPlayed", 0).ToString()));
 			SaveData.totalRepeat = PlayerPrefs.GetInt ("totalRepeat", 0);
 			string strUnlocked = PlayerPrefs.GetString ("hasUnlocked", string.Empty);
 			SaveData.ReadStringUnlocked (strUnlocked);
@@ -171,7 +171,8 @@ public class GameLoop : MonoBehaviour {
 			SaveData.highscore = highscore;
 			SaveData.currenChosenAvatar = PlayerPrefs.GetInt ("currentChosenChar", 0);
 			// lastGift and lastVideo are stored as strings because they hold DateTime ticks, which
-			// do not fit in PlayerPrefs.SetInt.
+			// do not fit in PlayerPrefs.SetInt; so is longPlayed, in milliseconds. A longPlayed
+			// saved as an int is read through the GetInt default.
 			SaveData.lastGift = long.Parse(PlayerPrefs.GetString ("lastGift", "0"));
 			SaveData.lastVideo = long.Parse(PlayerPrefs.GetString ("lastVideo", "0"));
 

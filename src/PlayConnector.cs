@@ -53,6 +53,8 @@ public class PlayConnector : MonoBehaviour  {
 		GooglePlaySavedGamesManager.ActionGameSaveLoaded -= ActionGameSaveLoaded;
 		GooglePlaySavedGamesManager.ActionConflict -= ActionConflict;
 		
+		GooglePlayManager.ActionAchievementUpdated -= OnAchievementUpdated;
+		GooglePlayManager.ActionScoreSubmited -= OnScoreSubmited;
 		
 	}
 	

@@ -22,6 +22,10 @@ public class GameTests {
 		Play.Launch();
 		Play.Click("ButtonPlayListener");
 		Assert.NotNull(Play.Find("TutorialText"));
+		FlashingTutorialController prompt = FlashingTutorialController.Instance;
+		Play.Until(prompt.IsFlashing);
+		Play.Wait(0.4f);
+		Assert.False(prompt.IsFlashing());
 		Animator tutorial = Play.Find("Tutorial").GetComponent<Animator>();
 		for (int i = 0; i < 3; i++) Play.Click("ButtonGoToNextTutorial");
 		Assert.Equal(new[] { "goToFlash", "goToTap", "goToFirst" }, tutorial.triggers);
