@@ -406,21 +406,21 @@ public class GameLoop : MonoBehaviour {
 		// minutes), then the timed gift (every 10 minutes). GIFT_TYPE selects the button sprite in
 		// SetButtonGift.
 		if (SaveData.totalCoin >= 500 && SaveData.TotalLockedCharacter () > 0) {
-			App.GIFT_TYPE = 3;
-			SetButtonGift (3);
-			App.BONUS_TYPE = 2;
+			App.GIFT_TYPE = Constant.GIFT_CHAR;
+			SetButtonGift (Constant.GIFT_CHAR);
+			App.BONUS_TYPE = Constant.BONUS_CHAR;
 		} else if(SaveData.isFirstEverPlay){
-			App.GIFT_TYPE = 1;
-			SetButtonGift (1);
-			App.BONUS_TYPE = 1;
+			App.GIFT_TYPE = Constant.GIFT_MONEY_FIRST;
+			SetButtonGift (Constant.GIFT_MONEY_FIRST);
+			App.BONUS_TYPE = Constant.BONUS_MONEY;
 		}else if (CountVideoDiffTime()) {
-			App.GIFT_TYPE = 4;
-			SetButtonGift (4);
-			App.BONUS_TYPE = 1;
+			App.GIFT_TYPE = Constant.GIFT_VIDEO;
+			SetButtonGift (Constant.GIFT_VIDEO);
+			App.BONUS_TYPE = Constant.BONUS_MONEY;
 		} else if (CountDiffTime()) {
-			App.GIFT_TYPE = 2;
-			SetButtonGift (2);
-			App.BONUS_TYPE = 1;
+			App.GIFT_TYPE = Constant.GIFT_MONEY_SESSION;
+			SetButtonGift (Constant.GIFT_MONEY_SESSION);
+			App.BONUS_TYPE = Constant.BONUS_MONEY;
 		}else{
 			buttonGift.SetActive (false);
 		}
@@ -453,10 +453,10 @@ public class GameLoop : MonoBehaviour {
 	}
 
 	public void GoToGift() {
-		if (App.GIFT_TYPE == 4) {
+		if (App.GIFT_TYPE == Constant.GIFT_VIDEO) {
 			AdHelper.Instance.ShowVideoAds ();
 		} else {
-			if (App.GIFT_TYPE == 3) {
+			if (App.GIFT_TYPE == Constant.GIFT_CHAR) {
 				// The 500-coin cost matches the threshold checked in GoToResult.
 				SaveData.totalCoin -= 500;
 			}
@@ -779,13 +779,12 @@ public class GameLoop : MonoBehaviour {
 	protected byte slideInOut;
 
 	protected void SlideIn() {
-		// The values 1 and 2 correspond to SLIDE_IN and SLIDE_OUT, which Update compares against.
-		slideInOut = 1;
+		slideInOut = SLIDE_IN;
 		slideTimer = 0;
 	}
 
 	protected void SlideOut() {
-		slideInOut = 2;
+		slideInOut = SLIDE_OUT;
 		slideTimer = 0;
 	}
 
@@ -794,14 +793,14 @@ public class GameLoop : MonoBehaviour {
 
 	public void SetButtonGift(int giftcode) {
 		switch (giftcode) {
-		case 1:
-		case 2:
+		case Constant.GIFT_MONEY_FIRST:
+		case Constant.GIFT_MONEY_SESSION:
 			spriteBtn.sprite = SpecialGiftSprites [0];
 			break;
-		case 3:
+		case Constant.GIFT_CHAR:
 			spriteBtn.sprite = SpecialGiftSprites [1];
 			break;
-		case 4:
+		case Constant.GIFT_VIDEO:
 			spriteBtn.sprite = SpecialGiftSprites [2];
 			break;
 		}
@@ -815,7 +814,7 @@ public class GameLoop : MonoBehaviour {
 		pos.y = Mathf.Lerp (DW_SPECIAL_POS, UP_SPECIAL_POS, slideTimer);
 		buttonGift.GetComponent<RectTransform> ().anchoredPosition = pos;
 		if (slideTimer >= 1f) {
-			slideInOut = 0;
+			slideInOut = NO_SLIDE;
 		}
 	}
 
@@ -825,7 +824,7 @@ public class GameLoop : MonoBehaviour {
 		pos.y = Mathf.Lerp (UP_SPECIAL_POS, DW_SPECIAL_POS, slideTimer);
 		buttonGift.GetComponent<RectTransform> ().anchoredPosition = pos;
 		if (slideTimer >= 1f) {
-			slideInOut = 0;
+			slideInOut = NO_SLIDE;
 		}
 	}
 

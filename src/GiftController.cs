@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Runs the gift reveal. BONUS_TYPE 1 gives coins from a chest, and any other value gives a statue
+/// Runs the gift reveal. BONUS_MONEY gives coins from a chest, and any other value gives a statue
 /// that unlocks a random locked character.
 /// </summary>
 public class GiftController : MonoBehaviour {
@@ -55,20 +55,20 @@ public class GiftController : MonoBehaviour {
 		treasure.SetActive(false);
 		statue.SetActive(false);
 
-		if(Common.App.BONUS_TYPE == 1) {
-			if(Common.App.GIFT_TYPE == 2) {
+		if(Common.App.BONUS_TYPE == Common.Constant.BONUS_MONEY) {
+			if(Common.App.GIFT_TYPE == Common.Constant.GIFT_MONEY_SESSION) {
 				total_money = 132;
-				// Types 2 and 1 stamp lastGift, and type 4 stamps lastVideo. Any other type keeps
-				// the previous total_money.
+				// The session and first-play gifts stamp lastGift, and the video gift stamps lastVideo.
+				// Any other type keeps the previous total_money.
 				SaveData.lastGift = System.DateTime.Now.Ticks;
 
 			} else 
-			if(Common.App.GIFT_TYPE == 1) {
+			if(Common.App.GIFT_TYPE == Common.Constant.GIFT_MONEY_FIRST) {
 				total_money = 500;
 				SaveData.isFirstEverPlay = false;
 				SaveData.lastGift = System.DateTime.Now.Ticks;
 			} else
-			if(Common.App.GIFT_TYPE == 4) {
+			if(Common.App.GIFT_TYPE == Common.Constant.GIFT_VIDEO) {
 				total_money = 100;
 				SaveData.lastVideo = System.DateTime.Now.Ticks;
 			}	
@@ -96,7 +96,7 @@ public class GiftController : MonoBehaviour {
 	}
 
 	protected void updateUI() {
-		if(Common.App.BONUS_TYPE == 1) {
+		if(Common.App.BONUS_TYPE == Common.Constant.BONUS_MONEY) {
 			gotTxt.text = total_money + " coins";
 			// Coins are credited when the result is shown, not when the gift starts animating.
 			SaveData.totalCoin += total_money;
@@ -121,7 +121,7 @@ public class GiftController : MonoBehaviour {
 	public void DoThunder() {
 		DoThunderOn(treasure.transform.position.x);
 
-		if(Common.App.BONUS_TYPE == 1) {
+		if(Common.App.BONUS_TYPE == Common.Constant.BONUS_MONEY) {
 			treasure.GetComponent<TreasureBox>().OpenBox();
 			
 			// Spawns one coin object per coin awarded, so a 500-coin gift creates 500 objects.

@@ -12,8 +12,8 @@ namespace Common
         public GameLoop main;
         private static App instance;
         public static DateTime startPlayTime;
-        public static int BONUS_TYPE = 1;
-        public static int GIFT_TYPE = 2;
+        public static int BONUS_TYPE = Constant.BONUS_MONEY;
+        public static int GIFT_TYPE = Constant.GIFT_MONEY_SESSION;
 
         public static App GetInstance()
         {
