@@ -584,7 +584,7 @@ public class GameLoop : MonoBehaviour {
 		// down to tens (integer division): a highscore of 47 takes 40 off. FixCheckInputTime keeps
 		// the result inside the two bounds.
 		modifiedCheckInputTime = Constant.TIMEFRAME + (Constant.TIMEFRAMEMAX - Constant.TIMEFRAME) / 2f;
-		modifiedCheckInputTime -= Mathf.Round ((float)(SaveData.highscore / 10)) * 10f;
+		modifiedCheckInputTime -= Mathf.Round (SaveData.highscore / 10) * 10f;
 		FixCheckInputTime ();
 	}
 

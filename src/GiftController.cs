@@ -154,7 +154,7 @@ public class GiftController : MonoBehaviour {
 
 		for(int i=0;i<totalCoinCreate;i++) {
 			
-			GameObject coin = (GameObject) Instantiate(prefabCoin);
+			GameObject coin = Instantiate(prefabCoin);
 			
 			// An offset of 0 to 0.39 minus 0.2 spreads the coins from -0.2 to +0.19 around the
 			// chest.

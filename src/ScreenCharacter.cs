@@ -56,7 +56,7 @@ public class ScreenCharacter : MonoBehaviour {
 		charHolders.Clear();
 
 		for(int i=0;i<Common.Constant.CharName.Length;i++) {
-			GameObject charHolder = (GameObject) Instantiate(charHolderPrefabs);
+			GameObject charHolder = Instantiate(charHolderPrefabs);
 
 			charHolder.GetComponent<RectTransform>().SetParent(charHolderParent.transform);
 			charHolder.transform.localScale = Vector3.one;

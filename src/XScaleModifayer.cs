@@ -20,7 +20,7 @@ public class XScaleModifayer : MonoBehaviour {
 	public void Calculate() {
 		Rect r = PreviewScreenUtil.getObjectBounds(gameObject);
 		
-		float MaxSize = (float)(Screen.width) / 100f * XMaxSize;
+		float MaxSize = Screen.width / 100f * XMaxSize;
 		if(r.width < MaxSize && scaleDownOnly) {
 			return;
 		}
