@@ -53,11 +53,9 @@ public class Character : MonoBehaviour
 
         if (burnTime > 0)
         {
-            float deltaTime = Time.deltaTime;
-
             // Example: at 60 fps each frame removes about 16.7, so 500 runs out after about 30
             // frames.
-            burnTime -= deltaTime * Common.Constant.SECOND;
+            burnTime -= Time.deltaTime * Common.Constant.SECOND;
             if (burnTime <= 0)
             {
                 isReadyToRevive = true;
@@ -85,8 +83,7 @@ public class Character : MonoBehaviour
     {
         isGrounded = false;
         jumpTime = Time.time;
-        Vector2 tmp;
-        tmp = new Vector2();
+        Vector2 velocity = new Vector2();
         // Random.Range(int, int) excludes the upper bound, so this gives 0 or 1, a fair left/right
         // choice.
         int random = Mathf.RoundToInt(UnityEngine.Random.Range(0, 2));
@@ -97,7 +94,7 @@ public class Character : MonoBehaviour
             {
                 Flip();
             }
-            tmp.x = speed.x * -1;
+            velocity.x = speed.x * -1;
         }
         else
         {
@@ -105,11 +102,11 @@ public class Character : MonoBehaviour
             {
                 Flip();
             }
-            tmp.x = speed.x;
+            velocity.x = speed.x;
         }
 
-        tmp.y = speed.y;
-        GetComponent<Rigidbody2D>().velocity = tmp;
+        velocity.y = speed.y;
+        GetComponent<Rigidbody2D>().velocity = velocity;
 
         GetComponent<AudioSource>().PlayOneShot(CharJumpSound);
     }

@@ -21,8 +21,7 @@ public class FlashingController : MonoBehaviour
     {
         if (timeFlash > 0)
         {
-            float deltaTime = Time.deltaTime;
-            timeFlash -= deltaTime * Common.Constant.SECOND;
+            timeFlash -= Time.deltaTime * Common.Constant.SECOND;
 
             // At zero or below: a countdown that lands exactly on zero ends the flash too.
             if (timeFlash <= 0)

@@ -22,8 +22,7 @@ public class FlashingGiftController : MonoBehaviour
     {
         if (timeFlash > 0)
         {
-            float deltaTime = Time.deltaTime;
-            timeFlash -= deltaTime * Common.Constant.SECOND;
+            timeFlash -= Time.deltaTime * Common.Constant.SECOND;
             if (timeFlash <= 0)
             {
                 this.transform.gameObject.GetComponent<Renderer>().enabled = false;

@@ -135,15 +135,13 @@ public class GameLoop : MonoBehaviour {
 		PlayerPrefs.SetInt ("totalRepeat", SaveData.totalRepeat);
 		PlayerPrefs.SetString ("hasUnlocked", SaveData.GetStringUnlocked ());
 
-		int isFirst = SaveData.isFirstEverPlay ? 1 : 0;
-		PlayerPrefs.SetInt ("isFirstEverPlay", isFirst);
+		PlayerPrefs.SetInt ("isFirstEverPlay", SaveData.isFirstEverPlay ? 1 : 0);
 
 		PlayerPrefs.SetInt ("currentChosenChar", SaveData.currenChosenAvatar);
 		PlayerPrefs.SetString ("lastGift", SaveData.lastGift.ToString());
 		PlayerPrefs.SetString ("lastVideo", SaveData.lastVideo.ToString());
 
-		int isShowAds = SaveData.showAds ? 1 : 0;
-		PlayerPrefs.SetInt ("isShowAds", isShowAds);
+		PlayerPrefs.SetInt ("isShowAds", SaveData.showAds ? 1 : 0);
 
 		PlayerPrefs.Save ();
 
@@ -156,19 +154,16 @@ public class GameLoop : MonoBehaviour {
 		// The presence of "highscore" is the sign that a local save exists. Without it, data is
 		// requested from the cloud instead.
 		if (PlayerPrefs.HasKey("highscore")) {
-			int highscore = PlayerPrefs.GetInt ("highscore", 0);
-			int _hasRate = PlayerPrefs.GetInt ("hasRate", 0);
 			SaveData.totalCoin = PlayerPrefs.GetInt ("totalCoin", 0);
 			SaveData.totalJump = PlayerPrefs.GetInt ("totalJump", 0);
 			SaveData.longPlayed = long.Parse(PlayerPrefs.GetString ("longPlayed", PlayerPrefs.GetInt ("longPlayed", 0).ToString()));
 			SaveData.totalRepeat = PlayerPrefs.GetInt ("totalRepeat", 0);
-			string strUnlocked = PlayerPrefs.GetString ("hasUnlocked", string.Empty);
-			SaveData.ReadStringUnlocked (strUnlocked);
+			SaveData.ReadStringUnlocked (PlayerPrefs.GetString ("hasUnlocked", string.Empty));
 			SaveData.isFirstEverPlay = PlayerPrefs.GetInt ("isFirstEverPlay", 0) == 0 ? false : true;
 
 
-			SaveData.hasRate = _hasRate;
-			SaveData.highscore = highscore;
+			SaveData.hasRate = PlayerPrefs.GetInt ("hasRate", 0);
+			SaveData.highscore = PlayerPrefs.GetInt ("highscore", 0);
 			SaveData.currenChosenAvatar = PlayerPrefs.GetInt ("currentChosenChar", 0);
 			// lastGift and lastVideo are stored as strings because they hold DateTime ticks, which
 			// do not fit in PlayerPrefs.SetInt; so is longPlayed, in milliseconds. A longPlayed
