@@ -153,11 +153,11 @@ public class PlayConnector : MonoBehaviour  {
 		GP_Snapshot s1 = result.Snapshot;
 		GP_Snapshot s2 = result.ConflictingSnapshot;
 		
-		GP_Snapshot selectedSnaption = s1;
+		GP_Snapshot selectedSnapshot = s1;
 		if(s1.meta.LastModifiedTimestamp < s2.meta.LastModifiedTimestamp) {
-			selectedSnaption = s2;
+			selectedSnapshot = s2;
 		}
-		result.Resolve(selectedSnaption);
+		result.Resolve(selectedSnapshot);
 	}
 	//Achievements
 	public void showAchievementsUI(){
