@@ -58,8 +58,8 @@ public class GiftController : MonoBehaviour {
 		if(Common.App.BONUS_TYPE == Common.Constant.BONUS_MONEY) {
 			if(Common.App.GIFT_TYPE == Common.Constant.GIFT_MONEY_SESSION) {
 				total_money = 132;
-				// The session and first-play gifts stamp lastGift, and the video gift stamps lastVideo.
-				// Any other type keeps the previous total_money.
+				// The session and first-play gifts stamp lastGift, and the video gift stamps
+				// lastVideo. Any other type keeps the previous total_money.
 				SaveData.lastGift = System.DateTime.Now.Ticks;
 
 			} else 
